@@ -24,6 +24,8 @@ public class UIFeedback : MonoBehaviour
 
     // Private instance variables
     private FeedbackType feedbackType;
+    [SerializeField] private string _smtpHost = "smtp.gmail.com";
+    [SerializeField] private int _smtpPort = 587;
 
     #region FeedbackType Enum
 
@@ -239,8 +241,8 @@ public class UIFeedback : MonoBehaviour
 
         // SMTP
         SmtpClient smtpClient = new SmtpClient();
-        smtpClient.Host = "smtp.gmail.com";
-        smtpClient.Port = 587;
+        smtpClient.Host = _smtpHost;
+        smtpClient.Port = _smtpPort;
         smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
         smtpClient.Credentials = new NetworkCredential("feedback-relay@mail.example", "YOUR_SMTP_PASSWORD");
         smtpClient.EnableSsl = true;

@@ -1,6 +1,6 @@
 using UnityEngine;
 using UnityEngine.UI;
-using PlayerData;
+using static PlayerData;
 using TMPro;
 using Sirenix.OdinInspector;
 

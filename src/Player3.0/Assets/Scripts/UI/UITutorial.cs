@@ -64,6 +64,9 @@ public class UITutorial : MonoBehaviour
         if (!_displayTutorial)
             return;
 
+        if (!SaveGameController.Instance.SaveGameData.TutorialOn)
+            return;
+
         if (_displayType == DisplayType.FirstLaunch)
         {
             if (GameController.Instance.GamePlayCounter <= 1)

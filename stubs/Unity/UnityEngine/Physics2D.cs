@@ -1,0 +1,58 @@
+// Stand-in for Unity's 2D physics (UnityEngine: Rigidbody2D, Collider2D, Collision2D), written here from the game's
+// callers. Plain: no collision detection; a body moves by its velocity under gravity each fixed step, and contacts
+// come from the host.
+namespace UnityEngine
+{
+    public enum ForceMode2D
+    {
+        Force,
+        Impulse
+    }
+
+    public class Rigidbody2D : Component
+    {
+        public static Vector2 gravity = new Vector2(0f, -9.81f);
+
+        public Vector2 velocity;
+        public float mass = 1f;
+        public float gravityScale = 1f;
+        public bool isKinematic;
+
+        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
+
+        public void AddForce(Vector2 force, ForceMode2D mode)
+        {
+            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
+        }
+
+        internal void Step(float deltaTime)
+        {
+            if (isKinematic)
+            {
+                return;
+            }
+            velocity += gravity * gravityScale * deltaTime;
+            transform.position += (Vector3)(velocity * deltaTime);
+        }
+    }
+
+    public class Collider2D : Behaviour
+    {
+        public bool isTrigger;
+
+        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
+    }
+
+    public class BoxCollider2D : Collider2D
+    {
+    }
+
+    public class Collision2D
+    {
+        public Collision2D(Collider2D collider) { this.collider = collider; }
+
+        public Collider2D collider { get; }
+        public GameObject gameObject => collider.gameObject;
+        public Transform transform => collider.transform;
+    }
+}
