@@ -35,4 +35,15 @@ public sealed class Play
     }
 
     public string Log => _output.ToString();
+
+    public static T Find<T>() where T : UnityEngine.Object => UnityEngine.Object.FindObjectOfType<T>();
+
+    public static SaveGameData Save => SaveGameController.Instance.SaveGameData;
+
+    // The topmost shown panel, as `show` prints it last.
+    public string Screen()
+    {
+        string shown = Run("show");
+        return shown.Substring(shown.LastIndexOf('['));
+    }
 }
