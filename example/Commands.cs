@@ -44,7 +44,7 @@ public partial class Scene
                 Application.internetReachability = argument == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
                 break;
             case "invoke":
-                Invoke(argument.Substring(0, argument.LastIndexOf(' ')), argument.Substring(argument.LastIndexOf(' ') + 1));
+                Invoke(argument.Split(' '));
                 break;
             case "show":
                 Show();
@@ -163,24 +163,33 @@ public partial class Scene
         }
     }
 
-    // An inspector button or a scene event: a public method of one of the object's scripts.
-    private static void Invoke(string name, string method)
+    // An inspector button or a scene event: a public method of one of the object's scripts, with or without one
+    // argument (NAME METHOD [VALUE]).
+    private static void Invoke(string[] words)
     {
-        GameObject target = GameObject.Find(name);
-        MonoBehaviour script = target?.GetComponents<MonoBehaviour>().FirstOrDefault(s => s.GetType().GetMethod(method, Type.EmptyTypes) != null);
-        if (script == null)
+        foreach (int methodIndex in new[] { words.Length - 1, words.Length - 2 }.Where(i => i > 0))
         {
-            Console.WriteLine("No " + name + "." + method);
-            return;
+            string name = string.Join(" ", words.Take(methodIndex));
+            string value = methodIndex == words.Length - 2 ? words[^1] : null;
+            foreach (MonoBehaviour script in Host.SceneObjects().Where(g => g.name == name).SelectMany(g => g.GetComponents<MonoBehaviour>()))
+            {
+                System.Reflection.MethodInfo method = script.GetType().GetMethods()
+                    .FirstOrDefault(m => m.Name == words[methodIndex] && m.GetParameters().Length == (value == null ? 0 : 1));
+                if (method != null)
+                {
+                    try
+                    {
+                        method.Invoke(script, value == null ? null : new[] { Convert.ChangeType(value, method.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) });
+                    }
+                    catch (System.Reflection.TargetInvocationException e)
+                    {
+                        Debug.LogException(e.InnerException);
+                    }
+                    return;
+                }
+            }
         }
-        try
-        {
-            script.GetType().GetMethod(method, Type.EmptyTypes).Invoke(script, null);
-        }
-        catch (System.Reflection.TargetInvocationException e)
-        {
-            Debug.LogException(e.InnerException);
-        }
+        Console.WriteLine("No such method: " + string.Join(" ", words));
     }
 
     #endregion

@@ -173,6 +173,7 @@ public class UIFeedback : MonoBehaviour
         {
             // Failed to submit feedback
             // Hide current ui feedback
+            _uiController.UISetLock(false);
             _uiController.UIHide();
 
             // Display info

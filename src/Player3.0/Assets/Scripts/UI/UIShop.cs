@@ -129,6 +129,7 @@ public class UIShop : MonoBehaviour
 
         _uiAnimator.HideAnimation();
         _uiController.PopUI();
+        SaveGameController.Instance.SaveGame();
     }
 
     public void UpdateButtons()
