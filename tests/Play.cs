@@ -16,6 +16,7 @@ public sealed class Play
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         DataPath = dataPath ?? Directory.CreateTempSubdirectory("game").FullName;
         Console.SetOut(_output);
+        UnityEngine.Random.InitState(0);
         UnityEngine.Application.internetReachability = UnityEngine.NetworkReachability.ReachableViaLocalAreaNetwork;
         Scene = Scene.Build(DataPath, smtpHost, smtpPort);
     }
