@@ -6,14 +6,25 @@ using System.Threading;
 
 namespace Smtp
 {
-    public static class Program
+    internal static class Program
     {
         public static int Main(string[] args)
         {
             int port = int.Parse(Setting(args, 0, "SMTP_PORT", "2525"));
             string certificatePemPath = Setting(args, 1, "SMTP_CERT_FILE", "smtp-cert.pem");
 
-            using (SmtpReplacement server = SmtpReplacement.Start(port, certificatePemPath))
+            SmtpReplacement server;
+            try
+            {
+                server = SmtpReplacement.Start(port, certificatePemPath);
+            }
+            catch (Exception e)
+            {
+                Console.Error.WriteLine("SMTP replacement could not start on 127.0.0.1:" + port + ": " + e.Message);
+                return 1;
+            }
+
+            using (server)
             {
                 server.Received += mail => Console.Write(mail.ToString());
                 Console.WriteLine("SMTP replacement listening on 127.0.0.1:" + server.Port + " (STARTTLS), certificate " + server.CertificatePemPath);

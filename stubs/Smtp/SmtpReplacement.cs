@@ -111,14 +111,17 @@ namespace Smtp
             services.Add(new Store(this));
 
             _serverTask = new SmtpServer.SmtpServer(options, services).StartAsync(_cancellation.Token);
-            _serverTask.ContinueWith(task => started.TrySetException(task.Exception?.InnerExceptions ?? (IEnumerable<Exception>)new[] { new IOException("SMTP server stopped") }));
+            _serverTask.ContinueWith(task => started.TrySetException(task.Exception?.InnerException ?? new IOException("SMTP server stopped")));
 
-            if (!started.Task.Wait(TimeSpan.FromSeconds(10)))
+            try
             {
-                Stop();
-                throw new TimeoutException("SMTP server did not start listening");
+                Port = started.Task.WaitAsync(TimeSpan.FromSeconds(10)).GetAwaiter().GetResult();
             }
-            Port = started.Task.Result;
+            catch (Exception)
+            {
+                _cancellation.Cancel();
+                throw;
+            }
         }
 
         #endregion
@@ -168,7 +171,7 @@ namespace Smtp
 
             public override Task<SmtpResponse> SaveAsync(ISessionContext context, IMessageTransaction transaction, ReadOnlySequence<byte> buffer, CancellationToken cancellationToken)
             {
-                ReceivedMail mail = ReceivedMail.Parse(
+                ReceivedMail mail = new ReceivedMail(
                     buffer.ToArray(),
                     context.Authentication.User,
                     transaction.From.AsAddress(),
