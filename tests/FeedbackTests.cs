@@ -57,9 +57,10 @@ public class FeedbackTests
     }
 
     [Fact]
-    public void AfterFiveGamesTheFeedbackPopUpComesUntilSwitchedOff()
+    public void AfterFiveGamesTheFeedbackPopUpComesAndSendsWhileTheGameIsPaused()
     {
-        Play play = new Play();
+        using SmtpReplacement server = SmtpReplacement.Start(0, null);
+        Play play = PlayWith(server);
         play.Run("click Play", "click OK");
         for (int i = 0; i < 4; i++)
         {
@@ -74,7 +75,11 @@ public class FeedbackTests
         Assert.False(Play.Save.UIFeedbackPopUpOn);
         play.Run("toggle Don't Show Again");
         Assert.True(Play.Save.UIFeedbackPopUpOn);
-        play.Run("toggle Don't Show Again", "click Back", "click No", "click Play");
+        play.Run("type Field From the pop-up", "click Submit", "wait 3");
+        Assert.Contains("From the pop-up", server.Messages.Single().Message.TextBody);
+        Assert.StartsWith("[Info]\n  Title: Feedback", play.Screen());
+        Assert.False(Play.Save.UIFeedbackPopUpOn);
+        play.Run("click OK", "click No", "click Play");
         for (int i = 0; i < 5; i++)
         {
             play.Run("touch Spikes", "wait 2.1", "click No");

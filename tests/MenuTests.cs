@@ -139,4 +139,22 @@ public class MenuTests
         Assert.StartsWith("[Game]", play.Screen());
         Assert.Equal(1f, Time.timeScale);
     }
+
+    [Fact]
+    public void APopUpOverAPopUpKeepsTheBackgroundBehindTheActiveOne()
+    {
+        Play play = new Play();
+        Transform background = Play.Find<UIController>().UIBackground;
+        play.Run("click Options", "click Feedback");
+        Assert.Equal(Play.Find<UIFeedback>().transform.GetSiblingIndex() - 1, background.GetSiblingIndex());
+        play.Run("click Background");
+        Assert.StartsWith("[Options]", play.Screen());
+        Assert.Equal(UIController.UIType.Options, Play.Find<UIController>().ActiveUI);
+        Assert.Equal(Play.Find<UIOptions>().transform.GetSiblingIndex() - 1, background.GetSiblingIndex());
+        Assert.Equal(Vector3.one, background.localScale);
+        play.Run("click Background");
+        Assert.Equal(UIController.UIType.MainMenu, Play.Find<UIController>().ActiveUI);
+        Assert.Equal(Vector3.zero, background.localScale);
+    }
 }
+

@@ -87,6 +87,7 @@ namespace UnityEngine
     public static class Time
     {
         private static double _time;
+        private static double _unscaledTime;
 
         public static float timeScale { get; set; } = 1f;
         public static float deltaTime { get; internal set; }
@@ -94,7 +95,8 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)_time;
         public static double timeAsDouble => _time;
-        public static float unscaledTime { get; private set; }
+        public static float unscaledTime => (float)_unscaledTime;
+        public static double unscaledTimeAsDouble => _unscaledTime;
         public static int frameCount { get; private set; }
 
         internal static void Reset()
@@ -103,7 +105,7 @@ namespace UnityEngine
             timeScale = 1f;
             deltaTime = 0f;
             unscaledDeltaTime = 0f;
-            unscaledTime = 0f;
+            _unscaledTime = 0;
             frameCount = 0;
         }
 
@@ -111,7 +113,7 @@ namespace UnityEngine
         {
             frameCount++;
             unscaledDeltaTime = frameTime;
-            unscaledTime += frameTime;
+            _unscaledTime += frameTime;
             deltaTime = frameTime * timeScale;
             _time += deltaTime;
         }

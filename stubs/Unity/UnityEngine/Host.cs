@@ -343,7 +343,7 @@ namespace UnityEngine
         {
             foreach (Coroutine coroutine in _coroutines.ToList())
             {
-                if (!_coroutines.Contains(coroutine) || coroutine.ResumeFrame > Time.frameCount || coroutine.ResumeTime > Time.timeAsDouble)
+                if (!_coroutines.Contains(coroutine) || coroutine.ResumeFrame > Time.frameCount || coroutine.ResumeTime > Time.timeAsDouble || coroutine.ResumeUnscaledTime > Time.unscaledTimeAsDouble)
                 {
                     continue;
                 }
@@ -372,6 +372,7 @@ namespace UnityEngine
             object current = coroutine.Routine.Current;
             coroutine.ResumeFrame = Time.frameCount + 1;
             coroutine.ResumeTime = current is WaitForSeconds wait ? Time.timeAsDouble + wait._seconds : 0;
+            coroutine.ResumeUnscaledTime = current is WaitForSecondsRealtime realtime ? Time.unscaledTimeAsDouble + realtime._seconds : 0;
             return true;
         }
 

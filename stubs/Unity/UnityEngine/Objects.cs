@@ -272,6 +272,13 @@ namespace UnityEngine
         public WaitForSeconds(float seconds) { _seconds = seconds; }
     }
 
+    public sealed class WaitForSecondsRealtime : YieldInstruction
+    {
+        internal readonly float _seconds;
+
+        public WaitForSecondsRealtime(float seconds) { _seconds = seconds; }
+    }
+
     public sealed class Coroutine : YieldInstruction
     {
         internal Coroutine(MonoBehaviour owner, IEnumerator routine) { Owner = owner; Routine = routine; }
@@ -279,6 +286,7 @@ namespace UnityEngine
         internal MonoBehaviour Owner { get; }
         internal IEnumerator Routine { get; }
         internal double ResumeTime { get; set; }
+        internal double ResumeUnscaledTime { get; set; }
         internal int ResumeFrame { get; set; }
     }
 }

@@ -267,11 +267,11 @@ public class UIFeedback : MonoBehaviour
         _contentText.text = "Please wait...";
 
         // Wait
-        yield return new WaitForSeconds(0.5f);
+        yield return new WaitForSecondsRealtime(0.5f);
 
         SendFeedback(gameName, feedback);
 
-        yield return new WaitForSeconds(2f);
+        yield return new WaitForSecondsRealtime(2f);
 
         // UI Lock
         _uiController.UISetLock(false);
@@ -281,7 +281,7 @@ public class UIFeedback : MonoBehaviour
     {
         while (_uiController.UILocked)
         {
-            yield return new WaitForSeconds(0.1f);
+            yield return new WaitForSecondsRealtime(0.1f);
         }
 
         switch (feedbackType)
