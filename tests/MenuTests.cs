@@ -18,7 +18,8 @@ public class MenuTests
         play.Run("click Back");
         Assert.Contains("\"BackgroundMusicVolume\": 0.3", File.ReadAllText(Path.Combine(play.DataPath, "GameData.dat")));
 
-        Assert.StartsWith("[Game]", play.Run("click Play", "show").Substring(play.Log.IndexOf('[')));
+        play.Run("click Play");
+        Assert.StartsWith("[Game]", play.Screen());
         Assert.DoesNotContain("Handheld.Vibrate", play.Run("touch Spikes"));
     }
 
@@ -71,6 +72,9 @@ public class MenuTests
         play.Run("click Back", "click Play", "click OK", "touch Floor");
         Assert.Equal("Blob Yellow(Clone)", Play.Find<PlayerMove>().name);
         Assert.Equal("Splat Yellow(Clone)", Play.Find<SlimeContainer>().transform.GetChild(0).name);
+        Color[] yellows = (Color[])typeof(WorldController).GetField("_colourListYellows", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(WorldController.Instance);
+        play.Run("wait 5");
+        Assert.Contains(Play.Save.GameColor, yellows);
     }
 
     [Fact]

@@ -34,7 +34,9 @@ public class RunTests
     public void PlayStartsARunWithTheSelectedBlobFiveWallsAndTheFirstTutorial()
     {
         Play play = new Play();
-        Assert.StartsWith("[Tutorial]", play.Run("click Play", "show").Substring(play.Log.IndexOf('[')).Replace("[Game]\n  button Pause\n", ""));
+        play.Run("click Play");
+        Assert.StartsWith("[Tutorial]", play.Screen());
+        Assert.Contains("[Game]", play.Run("show"));
         Assert.Equal(0f, Time.timeScale);
         Assert.Equal("Blob Turquoise(Clone)", Play.Find<PlayerMove>().name);
         Assert.Equal(new Vector3(-1.5f, -2.4f, 0f), Play.Find<PlayerMove>().transform.position);
@@ -78,6 +80,12 @@ public class RunTests
         Assert.Equal(5, walls.childCount);
         Assert.Equal(new Vector3(0f, 6f, 0f), walls.GetChild(0).position);
         Assert.Equal(new Vector3(0f, 46f, 0f), walls.GetChild(4).position);
+
+        for (int i = 0; i < 25; i++)
+        {
+            play.Run("touch Wall Left");
+        }
+        Assert.Equal(20, Play.Find<SlimeContainer>().transform.childCount);
     }
 
     [Fact]
@@ -101,7 +109,9 @@ public class RunTests
         Play play = new Play();
         play.Run("click Play", "click OK", "touch Floor", "tap", "wait 0.6", "touch Wall Right");
         int score = Play.Save.Score;
+        Vector3 camera = Camera.main.transform.position;
         Assert.Contains("Handheld.Vibrate", play.Run("touch Spikes"));
+        Assert.NotEqual(camera, Camera.main.transform.position);
         play.Run("wait 1.9");
         Assert.NotNull(Play.Find<PlayerMove>());
         play.Run("wait 0.2");
