@@ -72,7 +72,6 @@ namespace UnityEngine
     public static class Debug
     {
         public static void Log(object message) => Write(message, LogType.Log);
-        public static void LogWarning(object message) => Write(message, LogType.Warning);
         public static void LogError(object message) => Write(message, LogType.Error);
         public static void LogException(Exception exception) => Write(exception.GetType().Name + ": " + exception.Message, LogType.Exception, exception.StackTrace);
 
@@ -95,7 +94,6 @@ namespace UnityEngine
         public static float fixedDeltaTime { get; set; } = 0.02f;
         public static float time => (float)_time;
         public static double timeAsDouble => _time;
-        public static float unscaledTime => (float)_unscaledTime;
         public static double unscaledTimeAsDouble => _unscaledTime;
         public static int frameCount { get; private set; }
 

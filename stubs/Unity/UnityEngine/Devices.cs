@@ -157,11 +157,8 @@ namespace UnityEngine
         // What this source has played, in order.
         public List<string> played = new List<string>();
 
-        public bool isPlaying { get; private set; }
-
         public void Play()
         {
-            isPlaying = true;
             played.Add(clip?.name);
         }
 

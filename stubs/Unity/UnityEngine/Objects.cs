@@ -207,12 +207,6 @@ namespace UnityEngine
             set { rotation = Quaternion.Euler(value); }
         }
 
-        public Vector3 localEulerAngles
-        {
-            get { return localRotation.eulerAngles; }
-            set { localRotation = Quaternion.Euler(value); }
-        }
-
         public Transform parent
         {
             get { return _parent; }
@@ -251,7 +245,6 @@ namespace UnityEngine
             siblings.Insert(Math.Clamp(index, 0, siblings.Count), this);
         }
 
-        public void SetAsFirstSibling() => SetSiblingIndex(0);
         public void SetAsLastSibling() => SetSiblingIndex(int.MaxValue);
 
         public IEnumerator GetEnumerator() => _children.ToList().GetEnumerator();

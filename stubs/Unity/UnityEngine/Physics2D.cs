@@ -16,7 +16,6 @@ namespace UnityEngine
         public Vector2 velocity;
         public float mass = 1f;
         public float gravityScale = 1f;
-        public bool isKinematic;
 
         public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
 
@@ -27,10 +26,6 @@ namespace UnityEngine
 
         internal void Step(float deltaTime)
         {
-            if (isKinematic)
-            {
-                return;
-            }
             velocity += gravity * gravityScale * deltaTime;
             transform.position += (Vector3)(velocity * deltaTime);
         }
@@ -39,8 +34,6 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-
-        public Rigidbody2D attachedRigidbody => GetComponent<Rigidbody2D>();
     }
 
     public class BoxCollider2D : Collider2D

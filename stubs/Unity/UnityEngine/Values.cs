@@ -12,8 +12,6 @@ namespace UnityEngine
         public Vector2(float x, float y) { this.x = x; this.y = y; }
 
         public static Vector2 zero => new Vector2(0f, 0f);
-        public static Vector2 up => new Vector2(0f, 1f);
-        public static Vector2 down => new Vector2(0f, -1f);
 
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
@@ -52,7 +50,6 @@ namespace UnityEngine
         public override bool Equals(object other) => other is Vector3 v && this == v;
         public override int GetHashCode() => HashCode.Combine(x, y, z);
 
-        public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
         public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
 
         public override string ToString() => FormattableString.Invariant($"({x:0.00}, {y:0.00}, {z:0.00})");
@@ -132,9 +129,6 @@ namespace UnityEngine
         public Color(float r, float g, float b) : this(r, g, b, 1f) { }
 
         public static Color white => new Color(1f, 1f, 1f);
-        public static Color black => new Color(0f, 0f, 0f);
-        public static Color clear => new Color(0f, 0f, 0f, 0f);
-        public static Color red => new Color(1f, 0f, 0f);
 
         public static Color Lerp(Color a, Color b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
 
@@ -166,11 +160,6 @@ namespace UnityEngine
         public static float LerpUnclamped(float a, float b, float t) => a + (b - a) * t;
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
-        public static float Sqrt(float f) => (float)Math.Sqrt(f);
-        public static float Pow(float f, float p) => (float)Math.Pow(f, p);
-        public static float Abs(float f) => Math.Abs(f);
-        public static float Max(float a, float b) => Math.Max(a, b);
-        public static float Min(float a, float b) => Math.Min(a, b);
     }
 
     public static class Random
@@ -178,7 +167,6 @@ namespace UnityEngine
         private static System.Random _random = new System.Random();
 
         public static void InitState(int seed) => _random = new System.Random(seed);
-        public static float value => (float)_random.NextDouble();
         public static float Range(float min, float max) => min + (float)_random.NextDouble() * (max - min);
         public static int Range(int min, int max) => max <= min ? min : _random.Next(min, max);
     }
@@ -208,29 +196,6 @@ namespace UnityEngine
         {
             this.colorKeys = (GradientColorKey[])colorKeys.Clone();
             this.alphaKeys = (GradientAlphaKey[])alphaKeys.Clone();
-        }
-
-        public Color Evaluate(float time)
-        {
-            Color color = Between(colorKeys.Length, i => colorKeys[i].time, i => colorKeys[i].color, time);
-            color.a = Between(alphaKeys.Length, i => alphaKeys[i].time, i => new Color(0f, 0f, 0f, alphaKeys[i].alpha), time).a;
-            return color;
-        }
-
-        private static Color Between(int count, Func<int, float> timeAt, Func<int, Color> colorAt, float time)
-        {
-            if (time <= timeAt(0))
-            {
-                return colorAt(0);
-            }
-            for (int i = 1; i < count; i++)
-            {
-                if (time <= timeAt(i))
-                {
-                    return Color.Lerp(colorAt(i - 1), colorAt(i), (time - timeAt(i - 1)) / (timeAt(i) - timeAt(i - 1)));
-                }
-            }
-            return colorAt(count - 1);
         }
     }
 }
