@@ -97,9 +97,10 @@ public class RunTests
         {
             play.Run("invoke WallController SpawnWall");
         }
+        int coins = Host.SceneObjects().Count(g => g.name == "Coin");
         play.Run("touch Coin");
         Assert.Equal(1, Play.Save.Coin);
-        Assert.Null(GameObject.Find("Coin"));
+        Assert.Equal(coins - 1, Host.SceneObjects().Count(g => g.name == "Coin"));
         Assert.Contains("Coins: 1", play.Run("wait 0.3", "show"));
     }
 

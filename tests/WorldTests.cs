@@ -25,15 +25,15 @@ public class WorldTests
         return values;
     }
 
-    // A run with walls spawned until an obstacle of that name is in the tower.
-    private static Transform Obstacle(Play play, string name)
+    // A run with walls spawned until an obstacle with that script is in the tower.
+    private static Transform Obstacle(Play play, Type script)
     {
         play.Run("click Play", "click OK");
-        while (GameObject.Find(name) == null)
+        while (!Host.SceneObjects().Any(g => g.GetComponent(script) != null))
         {
             play.Run("invoke WallController SpawnWall");
         }
-        return GameObject.Find(name).transform;
+        return Host.SceneObjects().First(g => g.GetComponent(script) != null).transform;
     }
 
     [Fact]
@@ -54,26 +54,24 @@ public class WorldTests
     }
 
     [Theory]
-    [InlineData("Pillar", 'x', -2.5f, -2f)]
-    [InlineData("Star", 'x', -3.5f, 3.5f)]
-    public void ObstaclesMoveBetweenTheirTwoValues(string name, char axis, float low, float high)
+    [InlineData(typeof(PillarXMove), 'x', -2.5f, -2f)]
+    [InlineData(typeof(StarHorizontalMove), 'x', -3.5f, 3.5f)]
+    [InlineData(typeof(SawVerticalMove), 'y', 5f, 7.5f)]
+    [InlineData(typeof(SawVerticalMoveLong), 'y', 5f, 15f)]
+    public void ObstaclesMoveBetweenTheirTwoValues(Type script, char axis, float low, float high)
     {
         Play play = new Play();
-        Transform obstacle = Obstacle(play, name);
+        Transform obstacle = Obstacle(play, script);
         List<float> values = Sample(play, 8f, () => axis == 'x' ? obstacle.localPosition.x : obstacle.localPosition.y);
         Assert.Equal(low, values.Min(), 2);
         Assert.Equal(high, values.Max(), 2);
     }
 
     [Fact]
-    public void SawsMoveUpAndDownAndTurn()
+    public void SawBladesTurn()
     {
         Play play = new Play();
-        Transform saw = Obstacle(play, "Saw");
-        bool longSaw = saw.GetComponent<SawVerticalMoveLong>() != null;
-        List<float> heights = Sample(play, 8f, () => saw.localPosition.y);
-        Assert.Equal(longSaw ? 5f : 5f, heights.Min(), 2);
-        Assert.Equal(longSaw ? 15f : 7.5f, heights.Max(), 2);
+        Transform saw = Obstacle(play, typeof(SawBladeAnimation));
         float turn = saw.eulerAngles.z;
         play.Run("wait 0.2");
         Assert.Equal((turn - 50f + 360f) % 360f, saw.eulerAngles.z, 0);
@@ -83,7 +81,7 @@ public class WorldTests
     public void SpikesFlipAndOrbsShake()
     {
         Play play = new Play();
-        Transform spikes = Obstacle(play, "Orb").parent.Find("Spikes");
+        Transform spikes = Obstacle(play, typeof(SpikeAnimation));
         Transform orb = spikes.parent.Find("Orb");
         Assert.True(Sample(play, 0.5f, () => Math.Abs(spikes.rotation.x)).Distinct().Count() > 1);
         Assert.True(Sample(play, 0.5f, () => orb.eulerAngles.z).Distinct().Count() > 10);
@@ -93,7 +91,7 @@ public class WorldTests
     public void TheFlameThrowerTurnsItsFlamesOnAndOffAfterTheLaserWarns()
     {
         Play play = new Play();
-        Transform flameThrower = Obstacle(play, "Flame Thrower");
+        Transform flameThrower = Obstacle(play, typeof(FlameThrower));
         GameObject flame = flameThrower.Find("Flame One").gameObject;
         GameObject collider = flameThrower.Find("Flame Collider One").gameObject;
         Transform laser = flameThrower.Find("Laser Indicator One");
