@@ -102,7 +102,7 @@ public partial class Scene
                 Describe(item);
             }
         }
-        Console.WriteLine("Score: " + Describe<UIViewScore>("_scoreText") + "  Coins: " + Describe<UIViewCoin>("_coinText"));
+        Console.WriteLine("Score: " + _scoreText.text + "  Coins: " + _coinText.text);
     }
 
     private static void Describe(GameObject item)
@@ -130,12 +130,6 @@ public partial class Scene
         {
             Console.WriteLine("  " + item.name + ": " + item.GetComponent<TMP_Text>().text);
         }
-    }
-
-    private static string Describe<T>(string field) where T : MonoBehaviour
-    {
-        T view = UnityEngine.Object.FindObjectOfType<T>();
-        return ((TMP_Text)typeof(T).GetField(field, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(view)).text;
     }
 
     #endregion

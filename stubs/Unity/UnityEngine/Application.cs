@@ -135,8 +135,6 @@ namespace UnityEngine
             _tapPending = false;
         }
 
-        internal static void EndFrame() => _tapped = false;
-
         internal static void Reset() => _tapPending = _tapped = false;
     }
 

@@ -178,15 +178,6 @@ namespace UnityEngine
                     {
                         value = mapped;
                     }
-                    else if (value is Object[] array)
-                    {
-                        Array remapped = Array.CreateInstance(array.GetType().GetElementType(), array.Length);
-                        for (int i = 0; i < array.Length; i++)
-                        {
-                            remapped.SetValue(array[i] != null && map.TryGetValue(array[i], out Object item) ? item : array[i], i);
-                        }
-                        value = remapped;
-                    }
                     field.SetValue(copy, value);
                 }
             }
@@ -265,7 +256,6 @@ namespace UnityEngine
             RunCoroutines();
             DG.Tweening.DOTween.Step(Time.deltaTime, Time.unscaledDeltaTime);
             DestroyQueued();
-            Input.EndFrame();
         }
 
         // Runs the frames of the given game time.

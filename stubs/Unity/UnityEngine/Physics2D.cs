@@ -3,30 +3,18 @@
 // come from the host.
 namespace UnityEngine
 {
-    public enum ForceMode2D
-    {
-        Force,
-        Impulse
-    }
-
     public class Rigidbody2D : Component
     {
         public static Vector2 gravity = new Vector2(0f, -9.81f);
 
         public Vector2 velocity;
-        public float mass = 1f;
-        public float gravityScale = 1f;
 
-        public void AddForce(Vector2 force) => AddForce(force, ForceMode2D.Force);
-
-        public void AddForce(Vector2 force, ForceMode2D mode)
-        {
-            velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
-        }
+        // A force on a body of unit mass, over one fixed step.
+        public void AddForce(Vector2 force) => velocity += force * Time.fixedDeltaTime;
 
         internal void Step(float deltaTime)
         {
-            velocity += gravity * gravityScale * deltaTime;
+            velocity += gravity * deltaTime;
             transform.position += (Vector3)(velocity * deltaTime);
         }
     }
@@ -46,6 +34,5 @@ namespace UnityEngine
 
         public Collider2D collider { get; }
         public GameObject gameObject => collider.gameObject;
-        public Transform transform => collider.transform;
     }
 }
