@@ -19,7 +19,7 @@ public class FeedbackTests
     }
 
     [Fact]
-    public void SubmittedFeedbackIsMailedWithTheSaveAndLogThenThanked()
+    public void SubmittedFeedbackIsMailedWithTheSaveAndLogThenThankedAndNothingClosesMeanwhile()
     {
         using SmtpReplacement server = SmtpReplacement.Start(0, null);
         Play play = PlayWith(server);
@@ -27,7 +27,7 @@ public class FeedbackTests
         Assert.Contains("button Submit (disabled)", play.Screen());
         play.Run("type Field Love the jelly!");
         Assert.Contains("button Submit\n", play.Screen());
-        play.Run("click Submit");
+        play.Run("click Submit", "click Back", "click Background");
         Assert.Contains("Content: Please wait...", play.Screen());
         Assert.Empty(server.Messages);
 
@@ -39,6 +39,8 @@ public class FeedbackTests
         Assert.Contains("Analytics event: UIFeedback", ((TextPart)mail.Attachments.OfType<MimePart>().Last()).Text);
         Assert.StartsWith("[Info]\n  Title: Feedback", play.Screen());
         Assert.False(Play.Save.UIFeedbackPopUpOn);
+        play.Run("click OK");
+        Assert.StartsWith("[Options]", play.Screen());
     }
 
     [Fact]

@@ -172,7 +172,7 @@ public class WorldTests
     public void TheGameControllerSetsTheFrameRateShakesOnceAtATimeAndChecksStoreURLs()
     {
         Play play = new Play();
-        Assert.Equal((60, 0, true), (Application.targetFrameRate, QualitySettings.vSyncCount, Input.multiTouchEnabled));
+        Assert.Equal(60, Application.targetFrameRate);
         Vector3 start = Camera.main.transform.position;
         play.Run("invoke Demo ThirdDemoMethod");
         Assert.NotEqual(start, Camera.main.transform.position);

@@ -17,8 +17,6 @@ public class JellySprite : MonoBehaviour
 
     private ReferencePoint _centralPoint;
 
-    public bool flippedHorizontal;
-
     public ReferencePoint CentralPoint
     {
         get
@@ -33,7 +31,7 @@ public class JellySprite : MonoBehaviour
 
     public void AddForce(Vector2 force) => CentralPoint.Body2D.AddForce(force);
 
-    public void SetFlipHorizontal(bool flip) => flippedHorizontal = flip;
+    public void SetFlipHorizontal(bool flip) { }
 
     // Teleports the body; with resetVelocity it also stops.
     public void SetPosition(Vector3 position, bool resetVelocity)

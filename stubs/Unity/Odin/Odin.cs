@@ -7,9 +7,7 @@ namespace Sirenix.OdinInspector
 {
     public enum ButtonSizes
     {
-        Small,
-        Medium,
-        Large
+        Small
     }
 
     public class TitleGroupAttribute : Attribute

@@ -10,8 +10,6 @@ namespace UnityEngine
     public enum LogType
     {
         Error,
-        Assert,
-        Warning,
         Log,
         Exception
     }
@@ -27,7 +25,6 @@ namespace UnityEngine
     public enum NetworkReachability
     {
         NotReachable,
-        ReachableViaCarrierDataNetwork,
         ReachableViaLocalAreaNetwork
     }
 
@@ -92,7 +89,6 @@ namespace UnityEngine
         public static float deltaTime { get; internal set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float fixedDeltaTime { get; set; } = 0.02f;
-        public static float time => (float)_time;
         public static double timeAsDouble => _time;
         public static double unscaledTimeAsDouble => _unscaledTime;
         public static int frameCount { get; private set; }
@@ -159,7 +155,6 @@ namespace UnityEngine
         private static readonly JsonSerializerOptions _options = new JsonSerializerOptions { IncludeFields = true };
         private static readonly JsonSerializerOptions _prettyOptions = new JsonSerializerOptions { IncludeFields = true, WriteIndented = true };
 
-        public static string ToJson(object obj) => ToJson(obj, false);
         public static string ToJson(object obj, bool prettyPrint) => JsonSerializer.Serialize(obj, obj.GetType(), prettyPrint ? _prettyOptions : _options);
         public static T FromJson<T>(string json) => JsonSerializer.Deserialize<T>(json, _options);
     }

@@ -1,8 +1,7 @@
 // Stand-ins for Unity's renderer, audio and Android bridge (UnityEngine: Camera, RenderTexture, Texture2D, Sprite,
 // SpriteRenderer, AudioSource, AudioClip, AndroidJavaClass, AndroidJavaObject), written here from the game's callers.
-// Plain: the camera renders its background colour, audio records what played, Android calls are logged.
+// Plain: the camera renders its background colour, audio keeps its volume and plays nothing, Android calls are logged.
 using System;
-using System.Collections.Generic;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
@@ -44,8 +43,7 @@ namespace UnityEngine
 
     public enum TextureFormat
     {
-        RGB24,
-        RGBA32
+        RGB24
     }
 
     public class Texture2D : Object
@@ -136,8 +134,6 @@ namespace UnityEngine
 
     public class SpriteRenderer : Renderer
     {
-        public Sprite sprite;
-        public Color color = Color.white;
     }
 
     public class AudioClip : Object
@@ -152,27 +148,25 @@ namespace UnityEngine
     {
         public AudioClip clip;
         public float volume = 1f;
-        public bool loop;
 
-        // What this source has played, in order.
-        public List<string> played = new List<string>();
+        public void Play() { }
 
-        public void Play()
-        {
-            played.Add(clip?.name);
-        }
-
-        public void PlayOneShot(AudioClip clip) => played.Add(clip?.name);
+        public void PlayOneShot(AudioClip clip) { }
     }
 
     public class AndroidJavaObject
     {
         private readonly string _className;
 
-        public AndroidJavaObject(string className, params object[] args)
+        public AndroidJavaObject(string className, params object[] args) : this(className)
+        {
+            Debug.Log("Android: new " + className + Arguments(args));
+        }
+
+        // A Java class, or a call's result: nothing the game creates, so nothing is logged.
+        protected AndroidJavaObject(string className)
         {
             _className = className;
-            Debug.Log("Android: new " + className + Arguments(args));
         }
 
         public void Call(string methodName, params object[] args) => Debug.Log("Android: " + _className + "." + methodName + Arguments(args));

@@ -29,16 +29,13 @@ namespace UnityEngine
         }
 
         public static bool operator !=(Object a, Object b) => !(a == b);
-        public static implicit operator bool(Object o) => !IsNull(o);
         public override bool Equals(object other) => other is Object o ? this == o : other == null && IsNull(this);
         public override int GetHashCode() => base.GetHashCode();
         public override string ToString() => name + " (" + GetType().Name + ")";
 
         internal static bool IsNull(Object o) => ReferenceEquals(o, null) || o._destroyed;
 
-        public static T Instantiate<T>(T original) where T : Object => Host.Instantiate(original, null, false, Vector3.zero, Quaternion.identity);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Host.Instantiate(original, parent, false, Vector3.zero, Quaternion.identity);
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object => Host.Instantiate(original, null, true, position, rotation);
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent) where T : Object => Host.Instantiate(original, parent, true, position, rotation);
 
         public static void Destroy(Object obj) => Host.Destroy(obj);
@@ -52,8 +49,6 @@ namespace UnityEngine
     {
         internal readonly List<Component> _components = new List<Component>();
         internal bool _activeSelf = true;
-
-        public GameObject() : this("New Game Object") { }
 
         public GameObject(string name, params Type[] components)
         {
@@ -69,7 +64,6 @@ namespace UnityEngine
         }
 
         public Transform transform { get; }
-        public GameObject gameObject => this;
         public string tag { get; set; } = "Untagged";
         public bool activeSelf => _activeSelf;
         public bool activeInHierarchy => _activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
@@ -144,23 +138,14 @@ namespace UnityEngine
             set { _gameObject.name = value; }
         }
 
-        public string tag
-        {
-            get { return _gameObject.tag; }
-            set { _gameObject.tag = value; }
-        }
-
         public bool CompareTag(string tag) => _gameObject.CompareTag(tag);
         public T GetComponent<T>() => _gameObject.GetComponent<T>();
-        public Component GetComponent(Type type) => _gameObject.GetComponent(type);
-        public T GetComponentInChildren<T>() => _gameObject.GetComponentInChildren<T>();
         public void SendMessage(string methodName, object value = null) => _gameObject.SendMessage(methodName, value);
     }
 
     public class Behaviour : Component
     {
         public bool enabled { get; set; } = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     public class MonoBehaviour : Behaviour
@@ -171,7 +156,6 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(c => c.Owner == this && c.Routine == routine);
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(c => c == routine);
-        public void StopAllCoroutines() => Host.StopCoroutines(c => c.Owner == this);
     }
 
     public class ScriptableObject : Object

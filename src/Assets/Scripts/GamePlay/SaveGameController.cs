@@ -93,7 +93,10 @@ public class SaveGameController : MonoBehaviour
 
     private string Hash(string json)
     {
-        return Convert.ToHexString(SHA256.HashData(Encoding.UTF8.GetBytes(json)));
+        using (SHA256 sha256 = SHA256.Create())
+        {
+            return BitConverter.ToString(sha256.ComputeHash(Encoding.UTF8.GetBytes(json))).Replace("-", string.Empty);
+        }
     }
     #endregion
 

@@ -106,7 +106,7 @@ public class UIController : MonoBehaviour
 
         // Background hidden, a click on it closes the active pop up
         UIBackground.localScale = Vector3.zero;
-        _uiBackgroundButton.onClick.AddListener(UIBackgroundClick);
+        _uiBackgroundButton.onClick.AddListener(UIHide);
     }
 
     private void Start()
@@ -202,16 +202,27 @@ public class UIController : MonoBehaviour
 
     public void UIHide()
     {
-        // Hide the background too when a full screen is beneath
-        _uiHides[_uiStack[_uiStack.Count - 1]](IsFullScreen(_uiStack.Count - 2));
+        // Nothing closes while the ui is locked
+        if (_uiLocked)
+        {
+            return;
+        }
+
+        HideActiveUI();
     }
 
     private void HideAll()
     {
         while (_uiStack.Count > 0)
         {
-            UIHide();
+            HideActiveUI();
         }
+    }
+
+    private void HideActiveUI()
+    {
+        // Hide the background too when a full screen is beneath
+        _uiHides[_uiStack[_uiStack.Count - 1]](IsFullScreen(_uiStack.Count - 2));
     }
 
     #endregion
@@ -258,16 +269,6 @@ public class UIController : MonoBehaviour
     {
         UIBackground.SetAsLastSibling();
         _uiTransforms[uiType].SetAsLastSibling();
-    }
-
-    private void UIBackgroundClick()
-    {
-        if (_uiLocked)
-        {
-            return;
-        }
-
-        UIHide();
     }
 
     #endregion
