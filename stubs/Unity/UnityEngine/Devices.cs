@@ -146,7 +146,6 @@ namespace UnityEngine
 
     public class AudioSource : Behaviour
     {
-        public AudioClip clip;
         public float volume = 1f;
 
         public void Play() { }
