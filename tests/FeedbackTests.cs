@@ -2,6 +2,7 @@
 using System.Globalization;
 using System.Linq;
 using System.Net;
+using System.Net.Sockets;
 using MimeKit;
 using Smtp;
 using Xunit;
@@ -56,6 +57,21 @@ public class FeedbackTests
         Assert.StartsWith("[Options]", play.Screen());
         play.Run("wait 3");
         Assert.Empty(server.Messages);
+    }
+
+    [Fact]
+    public void AFailedSendShowsTheFailureAndUnlocksTheUI()
+    {
+        TcpListener closed = new TcpListener(IPAddress.Loopback, 0);
+        closed.Start();
+        int port = ((IPEndPoint)closed.LocalEndpoint).Port;
+        closed.Stop();
+        Play play = new Play(null, "127.0.0.1", port.ToString(CultureInfo.InvariantCulture));
+        play.Run("click Options", "click Feedback", "type Field Hello", "click Submit", "wait 3");
+        Assert.StartsWith("[Info]\n  Title: Internet Failed", play.Screen());
+        Assert.True(Play.Save.UIFeedbackPopUpOn);
+        play.Run("click OK");
+        Assert.StartsWith("[Options]", play.Screen());
     }
 
     [Fact]

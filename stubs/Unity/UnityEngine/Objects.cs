@@ -156,6 +156,7 @@ namespace UnityEngine
         public Coroutine StartCoroutine(IEnumerator routine) => Host.StartCoroutine(this, routine);
         public void StopCoroutine(IEnumerator routine) => Host.StopCoroutines(c => c.Owner == this && c.Routine == routine);
         public void StopCoroutine(Coroutine routine) => Host.StopCoroutines(c => c == routine);
+        public void StopAllCoroutines() => Host.StopCoroutines(c => c.Owner == this);
     }
 
     public class ScriptableObject : Object

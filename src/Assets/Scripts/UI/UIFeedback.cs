@@ -1,3 +1,4 @@
+using System;
 using System.Collections;
 using System.IO;
 using System.Net;
@@ -221,7 +222,7 @@ public class UIFeedback : MonoBehaviour
     private void SendFeedback(string gameName, string feedback)
     {
         // Message
-        MailMessage mailMessage = new MailMessage();
+        using MailMessage mailMessage = new MailMessage();
         mailMessage.From = new MailAddress("feedback-relay@mail.example");
         mailMessage.To.Add("feedback-relay@mail.example");
         mailMessage.Subject = gameName + " - V" + Application.version;
@@ -241,7 +242,7 @@ public class UIFeedback : MonoBehaviour
         mailMessage.Attachments.Add(attachment);
 
         // SMTP
-        SmtpClient smtpClient = new SmtpClient();
+        using SmtpClient smtpClient = new SmtpClient();
         smtpClient.Host = _smtpHost;
         smtpClient.Port = _smtpPort;
         smtpClient.DeliveryMethod = SmtpDeliveryMethod.Network;
@@ -269,7 +270,20 @@ public class UIFeedback : MonoBehaviour
         // Wait
         yield return new WaitForSecondsRealtime(0.5f);
 
-        SendFeedback(gameName, feedback);
+        try
+        {
+            SendFeedback(gameName, feedback);
+        }
+        catch (Exception exception)
+        {
+            // Failed to send feedback: no success to wait for, unlock and display info
+            Debug.LogError("Feedback - " + exception.Message);
+            StopAllCoroutines();
+            _uiController.UISetLock(false);
+            _uiController.UIHide();
+            _uiInfo.FailedInternetConnection();
+            yield break;
+        }
 
         yield return new WaitForSecondsRealtime(2f);
 
