@@ -1,6 +1,7 @@
 // The run: launch, start, climb, coins, death and continue, game over, pause.
 using System.Linq;
 using UnityEngine;
+using UnityEngine.UI;
 using Xunit;
 
 public class RunTests
@@ -144,6 +145,22 @@ public class RunTests
         Play play = new Play();
         play.Run("click Play", "click OK", "touch Spikes");
         play.Run(command == "network off" ? command : "wait 2.1", command == "network off" ? "wait 2.1" : command);
+        Assert.StartsWith("[Game Over]", play.Screen());
+    }
+
+    [Fact]
+    public void AFrameHitchAtTheEndOfTheContinueTimerStillGivesGameOver()
+    {
+        Play play = new Play();
+        play.Run("click Play", "click OK", "touch Spikes", "wait 2.1");
+        Image progressBar = GameObject.Find("Progress Bar").GetComponent<Image>();
+        while (progressBar.fillAmount > 0.0125f)
+        {
+            play.Run("wait 0.0167");
+        }
+        Host.FrameTime = 0.1f;
+        play.Run("wait 0.1");
+        Host.FrameTime = 1f / 60f;
         Assert.StartsWith("[Game Over]", play.Screen());
     }
 

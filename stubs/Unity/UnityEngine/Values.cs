@@ -146,6 +146,7 @@ namespace UnityEngine
     {
         public const float PI = (float)Math.PI;
 
+        public static float Max(float a, float b) => a > b ? a : b;
         public static float Clamp01(float value) => value < 0f ? 0f : value > 1f ? 1f : value;
         public static float Clamp(float value, float min, float max) => value < min ? min : value > max ? max : value;
         public static float Lerp(float a, float b, float t) => a + (b - a) * Clamp01(t);
