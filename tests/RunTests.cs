@@ -98,6 +98,7 @@ public class RunTests
         {
             play.Run("invoke WallController SpawnWall");
         }
+        Assert.Contains(GameObject.Find("Coin").transform.parent.Cast<Transform>(), wall => wall.name == "Wall Left" && wall.localPosition.x == 0f);
         int coins = Host.SceneObjects().Count(g => g.name == "Coin");
         play.Run("touch Coin");
         Assert.Equal(1, Play.Save.Coin);
