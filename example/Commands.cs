@@ -29,16 +29,26 @@ public partial class Scene
                 Press<Toggle>(argument, toggle => toggle.isOn = !toggle.isOn);
                 break;
             case "slide":
-                Press<Slider>(words[1], slider => slider.value = float.Parse(words[2], CultureInfo.InvariantCulture));
+                if (words.Length < 3 || !float.TryParse(words[2], NumberStyles.Float, CultureInfo.InvariantCulture, out float value))
+                {
+                    Console.WriteLine("Usage: slide NAME VALUE");
+                    return;
+                }
+                Press<Slider>(words[1], slider => slider.value = value);
                 break;
             case "type":
-                Press<TMP_InputField>(words[1], field => field.text = words.Length > 2 ? words[2] : "");
+                Press<TMP_InputField>(words.Length > 1 ? words[1] : "", field => field.text = words.Length > 2 ? words[2] : "");
                 break;
             case "touch":
                 Touch(argument);
                 break;
             case "wait":
-                Host.Run(float.Parse(argument, CultureInfo.InvariantCulture));
+                if (!float.TryParse(argument, NumberStyles.Float, CultureInfo.InvariantCulture, out float seconds))
+                {
+                    Console.WriteLine("Usage: wait SECONDS");
+                    return;
+                }
+                Host.Run(seconds);
                 return;
             case "network":
                 Application.internetReachability = argument == "off" ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
@@ -178,6 +188,10 @@ public partial class Scene
                     catch (System.Reflection.TargetInvocationException e)
                     {
                         Debug.LogException(e.InnerException);
+                    }
+                    catch (Exception e) when (e is FormatException || e is InvalidCastException || e is OverflowException)
+                    {
+                        Console.WriteLine("Can't pass " + value + " to " + words[methodIndex]);
                     }
                     return;
                 }

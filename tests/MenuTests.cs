@@ -14,6 +14,10 @@ public class MenuTests
         play.Run("click Options", "slide Music 0.3", "slide Effects 0.6", "toggle Vibrate", "toggle Tutorial");
         Assert.Equal(0.3f, Source("Music").volume);
         Assert.Equal(0.6f, Source("Sound Effects").volume);
+        string typos = play.Run("slide Music", "slide Music loud", "wait soon");
+        Assert.Contains("Usage: slide NAME VALUE", typos);
+        Assert.Contains("Usage: wait SECONDS", typos);
+        Assert.Equal(0.3f, Source("Music").volume);
         Assert.DoesNotContain("0.3", File.ReadAllText(Path.Combine(play.DataPath, "GameData.dat")));
         play.Run("click Back");
         Assert.Contains("\"BackgroundMusicVolume\": 0.3", File.ReadAllText(Path.Combine(play.DataPath, "GameData.dat")));
@@ -139,7 +143,8 @@ public class MenuTests
     public void ThePauseButtonOpensNothingWhilePauseIsDisabled()
     {
         Play play = new Play();
-        play.Run("click Play", "click OK", "invoke Pause SetPause false", "click Pause");
+        Assert.Contains("Can't pass maybe to SetPause", play.Run("click Play", "click OK", "invoke Pause SetPause maybe"));
+        play.Run("invoke Pause SetPause false", "click Pause");
         Assert.StartsWith("[Game]", play.Screen());
         Assert.Equal(1f, Time.timeScale);
     }
