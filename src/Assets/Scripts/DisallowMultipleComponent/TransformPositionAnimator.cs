@@ -22,7 +22,7 @@ public class TransformPositionAnimator : MonoBehaviour
     private PositionType _positionType;
     
     // Data
-    private Vector2 _sourcePosition;
+    private Vector3 _sourcePosition;
 
     // Data.Inspector
     [SerializeField]
@@ -102,7 +102,7 @@ public class TransformPositionAnimator : MonoBehaviour
             // From Current
             if (_positionType == PositionType.FromCurrentPosition)
             {
-                Vector2 origin = _sourcePosition;
+                Vector3 origin = _sourcePosition;
                 origin.x += _animationPosition.x;
                 origin.y += _animationPosition.y;
 
@@ -130,7 +130,7 @@ public class TransformPositionAnimator : MonoBehaviour
             // From Current
             if (_positionType == PositionType.FromCurrentPosition)
             {
-                Vector2 origin = _sourcePosition;
+                Vector3 origin = _sourcePosition;
                 origin.x += _animationPosition.x;
                 origin.y += _animationPosition.y;
 

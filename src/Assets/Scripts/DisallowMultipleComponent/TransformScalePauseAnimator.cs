@@ -35,7 +35,7 @@ public class TransformScalePauseAnimator : MonoBehaviour
     {
         // Sequence
         Sequence mySequence = DOTween.Sequence();
-        mySequence.Append(transform.DOScale(_animationScale, _duration)).SetEase(_ease).SetUpdate(true);
+        mySequence.Append(transform.DOScale(new Vector3(_animationScale.x, _animationScale.y, _sourceScale.z), _duration)).SetEase(_ease).SetUpdate(true);
         mySequence.Append(transform.DOScale(_sourceScale, _duration)).SetEase(_ease).SetUpdate(true);
         mySequence.SetLoops(-1);
     }

@@ -213,6 +213,8 @@ public class GameController : MonoBehaviour
         cam.targetTexture = null;
         RenderTexture.active = null;
         byte[] bytes = screenshot.EncodeToPNG();
+        Destroy(rt);
+        Destroy(screenshot);
 
         string screenshotPath = Path.Combine(Application.persistentDataPath, "Screenshot.png");
         File.WriteAllBytes(screenshotPath, bytes);
@@ -240,7 +242,7 @@ public class GameController : MonoBehaviour
             intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_STREAM"), fileUriAndroidJavaClass);
             intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_TEXT"), initialShareMessage + shareMessage);
             intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_SUBJECT"), subjectMessage);
-            intentAndroidJavaObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentAndroidJavaObject.Call<AndroidJavaObject>("setType", "image/png");
 
             AndroidJavaClass unityActivity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unityActivity.GetStatic<AndroidJavaObject>("currentActivity");

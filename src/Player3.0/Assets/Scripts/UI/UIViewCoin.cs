@@ -9,6 +9,7 @@ public class UIViewCoin : MonoBehaviour
     private TextMeshProUGUI     _coinText = null;
 
     private int _coinAmount = 0;
+    private Coroutine _coinCountToTarget;
 
     private void Awake()
     {
@@ -23,8 +24,11 @@ public class UIViewCoin : MonoBehaviour
 
     public void UpdateCoinText(float duration)
     {
-        StopCoroutine(CoinCountToTarget(SaveGameController.Instance.SaveGameData.Coin, duration));
-        StartCoroutine(CoinCountToTarget(SaveGameController.Instance.SaveGameData.Coin, duration));
+        if (_coinCountToTarget != null)
+        {
+            StopCoroutine(_coinCountToTarget);
+        }
+        _coinCountToTarget = StartCoroutine(CoinCountToTarget(SaveGameController.Instance.SaveGameData.Coin, duration));
     }
 
     private IEnumerator CoinCountToTarget(int targetAmount, float duration)
