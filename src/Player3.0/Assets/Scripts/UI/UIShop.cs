@@ -62,7 +62,7 @@ public class UIShop : MonoBehaviour
     private TextMeshProUGUI _turquoiseTextMeshProUgui = null;
     private TextMeshProUGUI _yellowTextMeshProUgui = null;
     private TextMeshProUGUI _greenTextMeshProUgui = null;
-    private TextMeshProUGUI _redteTextMeshProUgui = null;
+    private TextMeshProUGUI _redTextMeshProUgui = null;
     private TextMeshProUGUI _purpleTextMeshProUgui = null;
     private TextMeshProUGUI _orangeTextMeshProUgui = null;
     private TextMeshProUGUI _blueTextMeshProUgui = null;
@@ -94,7 +94,7 @@ public class UIShop : MonoBehaviour
         _turquoiseTextMeshProUgui = _shopContainerGameObject.transform.GetChild(0).transform.GetChild(4).transform.GetChild(0).GetComponent<TextMeshProUGUI>();
         _yellowTextMeshProUgui = _shopContainerGameObject.transform.GetChild(1).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
         _greenTextMeshProUgui = _shopContainerGameObject.transform.GetChild(2).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _redteTextMeshProUgui = _shopContainerGameObject.transform.GetChild(3).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _redTextMeshProUgui = _shopContainerGameObject.transform.GetChild(3).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
         _purpleTextMeshProUgui = _shopContainerGameObject.transform.GetChild(4).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
         _orangeTextMeshProUgui = _shopContainerGameObject.transform.GetChild(5).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
         _blueTextMeshProUgui = _shopContainerGameObject.transform.GetChild(6).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
@@ -167,11 +167,11 @@ public class UIShop : MonoBehaviour
 
         if (SaveGameController.Instance.SaveGameData.RedUnlocked)
         {
-            _redteTextMeshProUgui.SetText("Select");
+            _redTextMeshProUgui.SetText("Select");
         }
         else
         {
-            _redteTextMeshProUgui.SetText("Buy");
+            _redTextMeshProUgui.SetText("Buy");
         }
 
         if (SaveGameController.Instance.SaveGameData.PurpleUnlocked)
@@ -246,7 +246,7 @@ public class UIShop : MonoBehaviour
         }
         else if (SaveGameController.Instance.SaveGameData.PlayerType == PlayerType.Red)
         {
-            _redteTextMeshProUgui.SetText("Selected");
+            _redTextMeshProUgui.SetText("Selected");
             _redButton.sprite = _selectedSprite;
         }
         else if (SaveGameController.Instance.SaveGameData.PlayerType == PlayerType.Purple)
