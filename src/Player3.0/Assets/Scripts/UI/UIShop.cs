@@ -80,27 +80,27 @@ public class UIShop : MonoBehaviour
 
     private void Start()
     {
-        _turquoiseButton = _shopContainerGameObject.transform.GetChild(0).transform.GetChild(4).GetComponent<Image>();
-        _yellowButton = _shopContainerGameObject.transform.GetChild(1).transform.GetChild(4).GetComponent<Image>();
-        _greenButton = _shopContainerGameObject.transform.GetChild(2).transform.GetChild(4).GetComponent<Image>();
-        _redButton = _shopContainerGameObject.transform.GetChild(3).transform.GetChild(4).GetComponent<Image>();
-        _purpleButton = _shopContainerGameObject.transform.GetChild(4).transform.GetChild(4).GetComponent<Image>();
-        _orangeButton = _shopContainerGameObject.transform.GetChild(5).transform.GetChild(4).GetComponent<Image>();
-        _blueButton = _shopContainerGameObject.transform.GetChild(6).transform.GetChild(4).GetComponent<Image>();
-        _pinkButton = _shopContainerGameObject.transform.GetChild(7).transform.GetChild(4).GetComponent<Image>();
-        _greyButton = _shopContainerGameObject.transform.GetChild(8).transform.GetChild(4).GetComponent<Image>();
-        _clearButton = _shopContainerGameObject.transform.GetChild(9).transform.GetChild(4).GetComponent<Image>();
+        _turquoiseButton = _shopContainerGameObject.transform.GetChild(0).GetChild(4).GetComponent<Image>();
+        _yellowButton = _shopContainerGameObject.transform.GetChild(1).GetChild(4).GetComponent<Image>();
+        _greenButton = _shopContainerGameObject.transform.GetChild(2).GetChild(4).GetComponent<Image>();
+        _redButton = _shopContainerGameObject.transform.GetChild(3).GetChild(4).GetComponent<Image>();
+        _purpleButton = _shopContainerGameObject.transform.GetChild(4).GetChild(4).GetComponent<Image>();
+        _orangeButton = _shopContainerGameObject.transform.GetChild(5).GetChild(4).GetComponent<Image>();
+        _blueButton = _shopContainerGameObject.transform.GetChild(6).GetChild(4).GetComponent<Image>();
+        _pinkButton = _shopContainerGameObject.transform.GetChild(7).GetChild(4).GetComponent<Image>();
+        _greyButton = _shopContainerGameObject.transform.GetChild(8).GetChild(4).GetComponent<Image>();
+        _clearButton = _shopContainerGameObject.transform.GetChild(9).GetChild(4).GetComponent<Image>();
 
-        _turquoiseTextMeshProUgui = _shopContainerGameObject.transform.GetChild(0).transform.GetChild(4).transform.GetChild(0).GetComponent<TextMeshProUGUI>();
-        _yellowTextMeshProUgui = _shopContainerGameObject.transform.GetChild(1).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _greenTextMeshProUgui = _shopContainerGameObject.transform.GetChild(2).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _redTextMeshProUgui = _shopContainerGameObject.transform.GetChild(3).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _purpleTextMeshProUgui = _shopContainerGameObject.transform.GetChild(4).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _orangeTextMeshProUgui = _shopContainerGameObject.transform.GetChild(5).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _blueTextMeshProUgui = _shopContainerGameObject.transform.GetChild(6).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _pinkTextMeshProUgui = _shopContainerGameObject.transform.GetChild(7).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _greyTextMeshProUgui = _shopContainerGameObject.transform.GetChild(8).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
-        _clearTextMeshProUgui = _shopContainerGameObject.transform.GetChild(9).transform.GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _turquoiseTextMeshProUgui = _shopContainerGameObject.transform.GetChild(0).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _yellowTextMeshProUgui = _shopContainerGameObject.transform.GetChild(1).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _greenTextMeshProUgui = _shopContainerGameObject.transform.GetChild(2).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _redTextMeshProUgui = _shopContainerGameObject.transform.GetChild(3).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _purpleTextMeshProUgui = _shopContainerGameObject.transform.GetChild(4).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _orangeTextMeshProUgui = _shopContainerGameObject.transform.GetChild(5).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _blueTextMeshProUgui = _shopContainerGameObject.transform.GetChild(6).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _pinkTextMeshProUgui = _shopContainerGameObject.transform.GetChild(7).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _greyTextMeshProUgui = _shopContainerGameObject.transform.GetChild(8).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
+        _clearTextMeshProUgui = _shopContainerGameObject.transform.GetChild(9).GetChild(4).GetChild(0).GetComponent<TextMeshProUGUI>();
     }
 
     public void Display(bool displayUIBackground)
