@@ -82,12 +82,12 @@ public class WorldController : MonoBehaviour {
             Destroy(gameObject);
             return;
             }
-        _uiController = UnityEngine.Object.FindObjectOfType<UIController>();
-        _wallController = UnityEngine.Object.FindObjectOfType<WallController>();
+        _uiController = FindObjectOfType<UIController>();
+        _wallController = FindObjectOfType<WallController>();
         _mainCameraTransform = Camera.main.transform;
-        _gradientSkyCamera = UnityEngine.Object.FindObjectOfType<GradientSkyCamera>();
-        _uiViewScore = UnityEngine.Object.FindObjectOfType<UIViewScore>();
-        _slimeContainer = UnityEngine.Object.FindObjectOfType<SlimeContainer>();
+        _gradientSkyCamera = FindObjectOfType<GradientSkyCamera>();
+        _uiViewScore = FindObjectOfType<UIViewScore>();
+        _slimeContainer = FindObjectOfType<SlimeContainer>();
         _cameraGradient = new Gradient();
     }
     private void Update() {
