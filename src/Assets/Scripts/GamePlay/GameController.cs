@@ -238,8 +238,8 @@ public class GameController : MonoBehaviour
             intentAndroidJavaObject.Call<AndroidJavaObject>("setAction", intentAndroidJavaClass.GetStatic<string>("ACTION_SEND"));
 
             AndroidJavaClass uriAndroidJavaClass = new AndroidJavaClass("android.net.Uri");
-            AndroidJavaObject fileUriAndroidJavaClass = uriAndroidJavaClass.CallStatic<AndroidJavaObject>("parse", "file://" + screenshotPath);
-            intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_STREAM"), fileUriAndroidJavaClass);
+            AndroidJavaObject fileUriAndroidJavaObject = uriAndroidJavaClass.CallStatic<AndroidJavaObject>("parse", "file://" + screenshotPath);
+            intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_STREAM"), fileUriAndroidJavaObject);
             intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_TEXT"), initialShareMessage + shareMessage);
             intentAndroidJavaObject.Call<AndroidJavaObject>("putExtra", intentAndroidJavaClass.GetStatic<string>("EXTRA_SUBJECT"), subjectMessage);
             intentAndroidJavaObject.Call<AndroidJavaObject>("setType", "image/png");
