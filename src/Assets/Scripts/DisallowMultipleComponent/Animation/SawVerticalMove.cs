@@ -17,18 +17,18 @@ public class SawVerticalMove : MonoBehaviour
         {
             Sequence mySequence = DOTween.Sequence();
             mySequence.Append(transform.DOLocalMoveY(7.5f, 1f));
-            mySequence.Append(transform.DOLocalMoveY(7.5f, randomPauseDuration)); // --random pause uuration
+            mySequence.Append(transform.DOLocalMoveY(7.5f, randomPauseDuration)); // --random pause duration
             mySequence.Append(transform.DOLocalMoveY(5f, 1f));
-            mySequence.Append(transform.DOLocalMoveY(5f, randomPauseDuration)); //--random pause uuration
+            mySequence.Append(transform.DOLocalMoveY(5f, randomPauseDuration)); //--random pause duration
             mySequence.SetLoops(-1);
         }
         else
         {
             Sequence mySequence = DOTween.Sequence();
             mySequence.Append(transform.DOLocalMoveY(15f, 1f));
-            mySequence.Append(transform.DOLocalMoveY(15f, randomPauseDuration)); // --random pause uuration
+            mySequence.Append(transform.DOLocalMoveY(15f, randomPauseDuration)); // --random pause duration
             mySequence.Append(transform.DOLocalMoveY(12.5f, 1f));
-            mySequence.Append(transform.DOLocalMoveY(12.5f, randomPauseDuration)); //--random pause uuration
+            mySequence.Append(transform.DOLocalMoveY(12.5f, randomPauseDuration)); //--random pause duration
             mySequence.SetLoops(-1);
         }
     }

@@ -12,9 +12,9 @@ public class SawVerticalMoveLong : MonoBehaviour
         // Sequence
         Sequence mySequence = DOTween.Sequence();
         mySequence.Append(transform.DOLocalMoveY(15f, 2f));
-        mySequence.Append(transform.DOLocalMoveY(15f, randomPauseDuration)); // --random pause uuration
+        mySequence.Append(transform.DOLocalMoveY(15f, randomPauseDuration)); // --random pause duration
         mySequence.Append(transform.DOLocalMoveY(5f, 2f));
-        mySequence.Append(transform.DOLocalMoveY(5f, randomPauseDuration)); //--random pause uuration
+        mySequence.Append(transform.DOLocalMoveY(5f, randomPauseDuration)); //--random pause duration
         mySequence.SetLoops(-1);
     }
 }
