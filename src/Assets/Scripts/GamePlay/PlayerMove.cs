@@ -97,11 +97,11 @@ public class PlayerMove : MonoBehaviour
         }
 
         // Adding up score.
-        float getScore = transform.position.y * 10;
+        float score = transform.position.y * 10;
 
-        if (getScore > SaveGameController.Instance.SaveGameData.Score)
+        if (score > SaveGameController.Instance.SaveGameData.Score)
         {
-            SaveGameController.Instance.SaveGameData.Score = (int)getScore;
+            SaveGameController.Instance.SaveGameData.Score = (int)score;
             _uiViewScore.UpdateScoreText(0.25f);
         }
     }
