@@ -14,8 +14,8 @@ public class UIPunch : MonoBehaviour
         // Punch Sequence
         Sequence punchSequence = DOTween.Sequence();
         punchSequence.Append(transform.DOPunchScale(new Vector3(_punchStrength, _punchStrength, _punchStrength), 0.5f, 10, 1f));
-        punchSequence.Append(transform.DOScale(new Vector3(1f, 1f, 1f), 0.1f));
-        punchSequence.Append(transform.DOScale(new Vector3(1f, 1f, 1f), 1f));
+        punchSequence.Append(transform.DOScale(Vector3.one, 0.1f));
+        punchSequence.Append(transform.DOScale(Vector3.one, 1f));
 
         punchSequence.SetLoops(-1);
         punchSequence.SetUpdate(true);
